@@ -1,11 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public interface IBack {
-
-	bool OnBack();
-}
-
 /// <summary>
 /// Base panel for the back stack. Each enable pushes it onto VBack.Layers.
 /// </summary>
