@@ -120,7 +120,7 @@ public static class Program
             parts.Add("\"" + text.text + "\"");
         var image = go.GetComponent<Image>();
         if (image != null && image.sprite != null)
-            parts.Add("sprite=" + image.sprite.name);
+            parts.Add("sprite=" + Player.PathOf(image.sprite));
         if (image != null && (image.color.a < 1 || !image.enabled))
             parts.Add(image.enabled ? string.Format(CultureInfo.InvariantCulture, "alpha={0:0.##}", image.color.a) : "hidden");
         var group = go.GetComponent<CanvasGroup>();

@@ -166,8 +166,6 @@ public class VSwipe : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
 		swipes = new RectTransform[swipeCount];
 
 		float parentOffset = canvasRt.sizeDelta.x / 2 * (swipeCount - 1) - canvasRt.sizeDelta.x * startSwipe;
-		// This reads an empty slot, so currentSwipe is null until the first Swipe.
-		currentSwipe = swipes[startSwipe];
 
 		swipeParent.sizeDelta = new Vector2(canvasRt.sizeDelta.x * swipeCount, canvasRt.sizeDelta.y);
 		swipeParent.localPosition = new Vector3(parentOffset, 0, 0);
@@ -186,6 +184,9 @@ public class VSwipe : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
 			swipes[i].sizeDelta = canvasRt.sizeDelta;
 			swipes[i].gameObject.name = "Swipe" + i;
 		}
+
+		// Read once the pages exist, so a drag that reaches no other page snaps back to this one.
+		currentSwipe = swipes[startSwipe];
 	}
 	
 	private void GenerateDots()

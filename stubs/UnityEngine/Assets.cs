@@ -74,6 +74,14 @@ namespace UnityEngine
             return null;
         }
 
+        internal static string PathOf(Object asset)
+        {
+            foreach (var pair in cache)
+                if (pair.Value == (object)asset)
+                    return pair.Key.Substring(pair.Key.IndexOf(':') + 1);
+            return asset.name;
+        }
+
         static int BigEndian(byte[] b, int i) { return b[i] << 24 | b[i + 1] << 16 | b[i + 2] << 8 | b[i + 3]; }
     }
 

@@ -71,7 +71,7 @@ namespace UnityEngine
         {
             for (var type = from.GetType(); type != typeof(Object); type = type.BaseType)
                 foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized && (f.IsPublic || type.Assembly == typeof(Object).Assembly))
+                    if (!f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || type.Assembly == typeof(Object).Assembly))
                         f.SetValue(to, Remap(f.GetValue(from), map));
         }
 

@@ -56,6 +56,9 @@ namespace UnityEngine
                 AddTree(child, list);
         }
 
+        // The Resources path an asset was loaded from.
+        public static string PathOf(Object asset) { return Resources.PathOf(asset); }
+
         public static void Run(float seconds)
         {
             for (float t = 0; t < seconds - FrameTime / 2 && !quit; t += FrameTime)
