@@ -15,13 +15,18 @@ static class World
     static World() { Scenes.Register(); }
 
     // Fresh start with no saved data; prefs are set before the scene loads.
-    public static void Start(string scene = "Menu", Action prefs = null)
+    public static void Start(string scene = "Menu", Action prefs = null, float seconds = 1)
     {
         DOTween.KillAll();
         Player.Reset();
         if (prefs != null) prefs();
+        Load(scene, seconds);
+    }
+
+    public static void Load(string scene, float seconds = 1)
+    {
         SceneManager.LoadScene(scene);
-        Player.Run(1);
+        Player.Run(seconds);
     }
 
     public static GameObject Find(string name)

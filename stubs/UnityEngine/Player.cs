@@ -394,6 +394,7 @@ namespace UnityEngine
             PlayerPrefs.DeleteAll();
             Time.timeScale = 1;
             quit = false;
+            exceptions = 0;
         }
     }
 }
