@@ -38,9 +38,11 @@ static class World
 
     public static T Get<T>(string name) { return Find(name).GetComponent<T>(); }
 
-    public static void Tap(string name, float seconds = 1)
+    public static void Tap(string name, float seconds = 1) { Tap(Find(name), seconds); }
+
+    public static void Tap(GameObject go, float seconds = 1)
     {
-        Assert.True(Player.Tap(Find(name)), "tap " + name);
+        Assert.True(Player.Tap(go), "tap " + go.name);
         Player.Run(seconds);
     }
 
