@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Audio;
@@ -28,9 +29,7 @@ public static class Scenes
         menu.logo = Rect(Img("Logo", menu.transform, 0, 300, null, 800, 300));
         Btn("Play", canvas, 0, -100, "Play", menu.EasyStart);
         var settings = Settings(canvas);
-        var open = Btn("SettingsButton", canvas, 850, 450, "Settings", null);
-        var buttons = open.gameObject.AddComponent<VButtons>();
-        open.onClick.AddListener(() => buttons.ActiveObject(settings));
+        VButton("SettingsButton", canvas, 850, 450, "Settings", b => b.ActiveObject(settings));
         settings.transform.SetAsLastSibling();
 
         var go = new GameObject("VMusic");
@@ -55,10 +54,7 @@ public static class Scenes
         var pad = Ui("MovePad", panel.transform, 1920, 0, 900, 700);
         settings.MovePad = Rect(pad);
         Label("Title", pad.transform, 0, 280, "Settings");
-        var close = Btn("Close", pad.transform, 400, 300, "X", null);
-        var buttons = close.gameObject.AddComponent<VButtons>();
-        close.onClick.AddListener(buttons.Back);
-        settings.BackButtonImage = close.GetComponent<Image>();
+        settings.BackButtonImage = VButton("Close", pad.transform, 400, 300, "X", b => b.Back()).GetComponent<Image>();
         Audio("Music", pad.transform, 100, VAudioButton.ControllerAim.Music);
         Audio("Sound", pad.transform, -100, VAudioButton.ControllerAim.Sfx);
         panel.SetActive(false);
@@ -105,7 +101,7 @@ public static class Scenes
         swipe.dot_offset = 40;
         swipe.LeftMoveButton = Btn("Left", area.transform, -850, 0, "<", null);
         swipe.RightMoveButton = Btn("Right", area.transform, 850, 0, ">", null);
-        BackButton(canvas);
+        VButton("Back", canvas, -850, 470, "<", b => b.Back());
 
         var tutorial = Panel("TutorialLevel", canvas);
         var tutorialLevel = tutorial.AddComponent<TutorialLevel>();
@@ -237,16 +233,10 @@ public static class Scenes
         var pad = Ui("MovePad", panel.transform, 0, 1349, 800, 600);
         pause.MovePad = Rect(pad);
         Label("Title", pad.transform, 0, 200, "Pause");
-        var resume = Btn("Continue", pad.transform, 0, 0, "Continue", null);
-        var buttons = resume.gameObject.AddComponent<VButtons>();
-        resume.onClick.AddListener(buttons.Back);
-        var levels = Btn("Levels", pad.transform, 0, -150, "Levels", null);
-        var load = levels.gameObject.AddComponent<VButtons>();
-        levels.onClick.AddListener(() => load.LoadLevel("Levels"));
+        VButton("Continue", pad.transform, 0, 0, "Continue", b => b.Back());
+        VButton("Levels", pad.transform, 0, -150, "Levels", b => b.LoadLevel("Levels"));
         panel.SetActive(false);
-        var open = Btn("PauseButton", canvas, 850, 470, "Pause", null);
-        var opener = open.gameObject.AddComponent<VButtons>();
-        open.onClick.AddListener(() => opener.ActiveObject(panel));
+        VButton("PauseButton", canvas, 850, 470, "Pause", b => b.ActiveObject(panel));
         panel.transform.SetAsLastSibling();
         return panel;
     }
@@ -269,11 +259,13 @@ public static class Scenes
         new GameObject("OnLostFocusHandler").AddComponent<OnLostFocusHandler>().PauseObj = pause;
     }
 
-    static void BackButton(Transform canvas)
+    // A button with VButtons on it, calling one of its methods.
+    static Button VButton(string name, Transform parent, float x, float y, string text, Action<VButtons> call)
     {
-        var back = Btn("Back", canvas, -850, 470, "<", null);
-        var buttons = back.gameObject.AddComponent<VButtons>();
-        back.onClick.AddListener(buttons.Back);
+        var button = Btn(name, parent, x, y, text, null);
+        var buttons = button.gameObject.AddComponent<VButtons>();
+        button.onClick.AddListener(() => call(buttons));
+        return button;
     }
 
     // A full-screen panel whose see-through background the scripts fade.

@@ -64,7 +64,7 @@ public class LibraryTests
         Player.Reset();
         var parent = new GameObject("grid");
         V.Matrix(new GameObject("cell"), parent, new Vector2(3, 2), new Vector2(-2, 1), new Vector2(2, -1));
-        var cells = Enumerable.Range(0, parent.transform.childCount).Select(i => parent.transform.GetChild(i)).ToList();
+        var cells = parent.transform.Cast<Transform>().ToList();
         Assert.Equal(new[] { "1", "2", "3", "4", "5", "6" }, cells.Select(c => c.name));
         Assert.Equal(new Vector3(-2, 1, -1), cells[0].localPosition);
         Assert.Equal(new Vector3(0, 1, -1), cells[1].localPosition);

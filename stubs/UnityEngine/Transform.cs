@@ -32,8 +32,6 @@ namespace UnityEngine
 
         public Vector3 InverseTransformPoint(Vector3 point) { return Unscale(point - position, lossyScale); }
 
-        public Transform GetChild(int index) { return children[index]; }
-
         // Keeps the world position and scale.
         public void SetParent(Transform parent)
         {
