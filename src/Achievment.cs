@@ -19,9 +19,9 @@ public static class Achievment
 
     public static void SetEnableAssembly(Dino.DINO dino)
     {
-        // One key per dino holds both states, 1 enabled and 2 complete. Calling this after
-        // completion drops it back to 1.
-        PlayerPrefs.SetInt(dino.ToString(), enableAssemblyKey);
+        // One key per dino holds both states, 1 enabled and 2 complete; a complete dino stays 2.
+        if (!IsAssemblyComplete(dino))
+            PlayerPrefs.SetInt(dino.ToString(), enableAssemblyKey);
         PlayerPrefs.Save();
         Debug.Log("Achievment: Enable assembly for " + dino);
     }

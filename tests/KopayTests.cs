@@ -76,6 +76,16 @@ public class KopayTests
     }
 
     [Fact]
+    public void DiggingAnAssembledDinosaurAgainKeepsTheNextPadPlayable()
+    {
+        Kopay(Dino.DINO.Tarbosaurus, () => Achievment.SetAssemblyComplete(Dino.DINO.Tarbosaurus));
+        Dig();
+        World.Back(2);
+        Assert.True(Achievment.IsAssemblyComplete(Dino.DINO.Tarbosaurus));
+        Assert.True(World.Get<Button>("Swipe1/DinoPad/FindParts").IsInteractable());
+    }
+
+    [Fact]
     public void APitOpensInThreeTapsAndAnEmptyPitSoundsEmpty()
     {
         Kopay(Dino.DINO.Spinosaurus);
