@@ -174,8 +174,8 @@ public static class Scenes
         var scroller = area.gameObject.AddComponent<Scroller>();
         scroller.ShakalRatio = 1.5f;
         engine.scrollerRt = Rect(area);
-        Btn("Up", canvas, 750, 470, "^", () => { scroller.StopAllCoroutines(); scroller.Up(); });
-        Btn("Down", canvas, 750, -470, "v", () => { scroller.StopAllCoroutines(); scroller.Down(); });
+        Btn("Up", canvas, 750, 470, "^", scroller.Up);
+        Btn("Down", canvas, 750, -470, "v", scroller.Down);
         Timer(canvas);
 
         var tutorial = Ui("TutorialAssembly", canvas).AddComponent<TutorialAssembly>();

@@ -85,6 +85,7 @@ public class Kopay : VScene
             // division; e.g. 12 pits and 7 bones give 2 wrong parts.
             wrongBonesCount = Mathf.CeilToInt(pitCount - bonesRightCount) / 2;
             FillPits(WrongParts.Get(DEngine.dino, wrongBonesCount));
+            wrongBonesCount = WrongParts.WrongBones.Length;
         }
 
         foreach (var pit in pits)

@@ -15,15 +15,17 @@ public	class Scroller: MonoBehaviour {
 	}
 
 	public void	Up () {
+		StopAllCoroutines ();
 		StartCoroutine (Move (-1));
 	}
 
 	public void	Down () {
+		StopAllCoroutines ();
 		StartCoroutine (Move (1));
 	}
 
 	IEnumerator	Move (int direction) {
-		while (true) {
+		while (direction < 0 ? scroll.verticalNormalizedPosition > 0 : scroll.verticalNormalizedPosition < 1) {
 			scroll.verticalNormalizedPosition += direction * MoveSpeed;
 			yield return new WaitForEndOfFrame ();
 		}

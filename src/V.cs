@@ -13,6 +13,7 @@ public class V : MonoBehaviour
 	{
 		GameObject go = new GameObject();
 
+		go.transform.parent = parent.transform;
 		go.transform.localPosition = Vector3.zero;
 
 		return go;
@@ -77,9 +78,8 @@ public class V : MonoBehaviour
 
 		Vector3 worldSize = new Vector3 (width, height, 0);
 
-		// The size is converted as a point, so the result depends on go's position as well as its
-		// rotation and scale.
-		Vector3 localSize = go.transform.InverseTransformPoint(worldSize);
+		// The size is converted as a vector, from go's rotation and scale; its position cancels out.
+		Vector3 localSize = go.transform.InverseTransformPoint(worldSize) - go.transform.InverseTransformPoint(Vector3.zero);
 
 		return new Vector2 (localSize.x, localSize.y);
 	}

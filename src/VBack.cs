@@ -17,8 +17,8 @@ public class VBack : MonoBehaviour {
 
 	static void onClickHandle () 
     {
-		// Layers must not be empty here.
-		if (Layers [Layers.Count - 1].OnBack ()) 
+		// Nothing happens while no layer is pushed.
+		if (Layers.Count > 0 && Layers [Layers.Count - 1].OnBack ()) 
         {
 	        Layers.RemoveAt (Layers.Count - 1);
     	}

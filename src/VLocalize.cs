@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -8,6 +9,8 @@ public class VLocalize
 	public const bool enableLocalize = true;
 
 	public static bool isLanguageSet = false;
+
+	static HashSet<Text> translated = new HashSet<Text>();
 
     public static void SetLanguage(string langCode)
     {
@@ -34,7 +37,7 @@ public class VLocalize
 
 	/// <summary>
 	/// Turns each text into a key: trim, lowercase, capital first letter. For example, "  PLAY game
-	/// " becomes "Play game".
+	/// " becomes "Play game". Each text is translated once; texts already translated are skipped.
 	/// </summary>
 	public static void Translate(Text[] texts)
 	{              
@@ -43,8 +46,15 @@ public class VLocalize
 			SetLanguage ();
 		}
 
+		translated.RemoveWhere (t => t == null);
+
 		foreach (var text in texts) 
 		{
+			if (!translated.Add (text))
+			{
+				continue;
+			}
+
 			var s = text.text;
 			s = s.Trim();
 			s = s.ToLower();

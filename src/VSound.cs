@@ -17,6 +17,11 @@ public class VSound : MonoBehaviour
 	/// </summary>
 	static int voices = 0;
 
+	/// <summary>
+	/// This sound's share of voices, given back if it is destroyed while playing.
+	/// </summary>
+	int playing = 0;
+
 	static Dictionary<AudioClip, VSound> clips = new Dictionary<AudioClip, VSound>();
 
 	static Dictionary<string, VSound> clipsName = new Dictionary<string, VSound>();
@@ -121,7 +126,7 @@ public class VSound : MonoBehaviour
 		} while (clip != null);
 
 		//Добавляем звук без номера
-		clip = Resources.Load<AudioClip> (clipName);
+		clip = Resources.Load<AudioClip> (ResourcesSoundPath + "/" + clipName);
 
 		if(clip != null)
 		{
@@ -198,6 +203,7 @@ public class VSound : MonoBehaviour
 	{
 		clips.Remove (source.clip);
 		clipsName.Remove (source.clip.name);
+		voices -= playing;
 	}
 
 	public static void Play (string clipName)
@@ -235,6 +241,7 @@ public class VSound : MonoBehaviour
 			{
 				source.PlayOneShot (source.clip);
 				voices++;
+				playing++;
 			} 
 			else 
 			{
@@ -245,12 +252,14 @@ public class VSound : MonoBehaviour
 		{
 			source.Play ();
 			voices++;
+			playing++;
 		}
 
 		// WaitForSeconds uses scaled time, so at timeScale 0 the voice is not released.
 		yield return new WaitForSeconds(source.clip.length);
 
 		voices--;
+		playing--;
 	}
 
 }

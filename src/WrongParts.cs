@@ -38,7 +38,9 @@ public class WrongParts : MonoBehaviour {
                 scr[k++] = res;
             arr.RemoveAt(n);
 		}
-		while(k != count);
+		while(k != count && arr.Count > 0);
+		// With too few sprites, only those found are returned.
+		System.Array.Resize(ref scr, k);
 
 		// Keeps the last set for other scripts to read.
 		WrongBones = scr;

@@ -138,5 +138,8 @@ public class GameTests
         Assert.True(scroll.verticalNormalizedPosition < 1);
         World.Tap("Down", 5);
         Assert.Equal(1, scroll.verticalNormalizedPosition);
+        scroll.verticalNormalizedPosition = 0.5f;
+        Player.Run(1);
+        Assert.Equal(0.5f, scroll.verticalNormalizedPosition);
     }
 }

@@ -112,6 +112,7 @@ public class LibraryTests
         Assert.Equal("Logo", copy.name);
         Assert.Same(parent, copy.parent);
         Assert.Equal(Vector3.one, copy.localScale);
+        Assert.Same(parent, V.Insta(parent.gameObject).transform.parent);
 
         new GameObject("Camera").AddComponent<Camera>();
         var size = V.CalculateScreenSizeInWorldCoords();

@@ -107,6 +107,8 @@ public class MenuTests
         var dig = VSound.New("dig1");
         Assert.Same(dig, VSound.New("dig1"));
         Assert.NotSame(dig, VSound.New("dig2"));
+        Assert.Equal(3, VSound.NewRandom("dig").Length);
+        Assert.Equal("win", VSound.NewRandom("win").Single().name);
         for (int round = 0; round < 2; round++)
         {
             string output = World.Output(() => { for (int i = 0; i < 12; i++) dig.play(); });

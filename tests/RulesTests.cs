@@ -40,6 +40,7 @@ public class RulesTests
         Assert.All(parts, p => Assert.True(p != null && !own.Contains(p)));
         Assert.Equal(5, parts.Select(p => p.name).Distinct().Count());
         Assert.Same(parts, WrongParts.WrongBones);
+        Assert.Equal(5, WrongParts.Get(Dino.DINO.Spinosaurus, 6).Length);
     }
 
     [Fact]

@@ -55,6 +55,7 @@ namespace FennoLia
                 if (lifecycleListener != null)
                 {
                     lifecycleListener.CallStatic("onApplicationStart", currentActivity);
+                    lifecycleListener.Dispose();
                 }
             }
             catch (Exception e)
@@ -65,9 +66,10 @@ namespace FennoLia
 
             try
             {
-                // Replaced on every call. ResumeApp also calls this, so each resume repeats
-                // onApplicationStart and creates a new reference.
-                eventGenerator = new AndroidJavaClass("com.am.analytics.EventGenerator");
+                // Made once and kept. ResumeApp also calls this, so each resume repeats
+                // onApplicationStart.
+                if (eventGenerator == null)
+                    eventGenerator = new AndroidJavaClass("com.am.analytics.EventGenerator");
             }
             catch (Exception e)
             {
@@ -88,6 +90,7 @@ namespace FennoLia
                 if (pluginClass != null)
                 {
                     pluginClass.CallStatic("onApplicationStop");
+                    pluginClass.Dispose();
                 }
             }
             catch (Exception e)
