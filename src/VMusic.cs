@@ -37,13 +37,13 @@ public class VMusic : MonoBehaviour {
 		});
 	}
 
-	void FadeIn(float fadeOutTime, AudioClip clip)
+	void FadeIn(float fadeInTime, AudioClip clip)
 	{
 		musicAudioSource.clip = clip;
 		// Volume is set to 0 before Play so the clip does not start at full volume.
 		musicAudioSource.volume = 0;
 		musicAudioSource.Play();
-		musicAudioSource.DOFade(1, fadeOutTime);
+		musicAudioSource.DOFade(1, fadeInTime);
 	}
 
 	void CrossFade(float crossFadeTime, AudioClip clip)
@@ -81,7 +81,7 @@ public class VMusic : MonoBehaviour {
 		set
 		{
 			// Sound Volume
-			instance.MasterMixer.SetFloat(MUSIC_VOLUME_PREFS_VALUE, LinearTodB(value));
+			instance.MasterMixer.SetFloat(MUSIC_VOLUME_MIXER_PARAMETER, LinearTodB(value));
 			PlayerPrefs.SetFloat(VOLUME_PREFS_KEY, value);
 		}
 	}
@@ -95,7 +95,7 @@ public class VMusic : MonoBehaviour {
 		set
 		{
 			// Sound Mute
-			instance.MasterMixer.SetFloat(MUSIC_VOLUME_PREFS_VALUE, value ? LinearTodB(0) : LinearTodB(volume));
+			instance.MasterMixer.SetFloat(MUSIC_VOLUME_MIXER_PARAMETER, value ? LinearTodB(0) : LinearTodB(volume));
 			PlayerPrefs.SetInt(MUTE_PREFS_KEY, value ? 1 : 0);
 		}
 	}
@@ -119,7 +119,7 @@ public class VMusic : MonoBehaviour {
 
 	// --------------------------------------------USUAL-STUFF---------------------------------------------------
 
-	private const string MUSIC_VOLUME_PREFS_VALUE = "MusicVolume";
+	private const string MUSIC_VOLUME_MIXER_PARAMETER = "MusicVolume";
 	private const string MUTE_PREFS_KEY = "musicmute";
 	private const string VOLUME_PREFS_KEY = "musicvolume";
 
