@@ -8,8 +8,8 @@ public class DragImage : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
     public delegate void DragDelegate(DragImage dragImage, PointerEventData eventData);
     public static event DragDelegate DragEnd, Drag;
 
-    public delegate void DragDelegate2(Sprite sprite);
-    public static event DragDelegate2 DragBegin, BackComplete;
+    public delegate void SpriteDelegate(Sprite sprite);
+    public static event SpriteDelegate DragBegin, BackComplete;
 
     private const float X_INIT_DRAG_OFFSET = 10;
     public static float yOffset = 100;

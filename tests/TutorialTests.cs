@@ -38,7 +38,7 @@ public class TutorialTests
         var bone = Object.FindObjectOfType<Dino>().Bones[0];
         var slot = Object.FindObjectsOfType<DragImage>().First(d => d.BoneImage.sprite == bone.GetComponent<Image>().sprite);
         bool arrow2 = false;
-        DragImage.DragDelegate2 begin = s => arrow2 = assembly.Arrow2.gameObject.activeSelf && !assembly.Arrow1.gameObject.activeSelf;
+        DragImage.SpriteDelegate begin = s => arrow2 = assembly.Arrow2.gameObject.activeSelf && !assembly.Arrow1.gameObject.activeSelf;
         DragImage.DragBegin += begin;
         try { GameTests.DragTo(slot, new Vector3(300, 300)); }
         finally { DragImage.DragBegin -= begin; }
