@@ -49,7 +49,7 @@ public class DEngine : MonoBehaviour
     {
         // An aspect below 1.4 catches 4:3 screens (1.33) but not 16:9 (1.78). Those screens get
         // the scroller moved 125 units right.
-        if ((float)Screen.width / (float)Screen.height < 1.4f)
+        if ((float)Screen.width / Screen.height < 1.4f)
             iPadLayout();
 
         // Other devices keep the yOffset DragImage already has.

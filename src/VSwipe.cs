@@ -218,7 +218,7 @@ public class VSwipe : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
 	public static T Clone<T>(GameObject prefab) where T : Component
 	{
 		// The clone keeps the prefab's name and parent, and its scale is reset to one.
-		GameObject go = Instantiate(prefab) as GameObject;
+		GameObject go = Instantiate(prefab);
 
 		RectTransform rT = go.GetComponent<RectTransform>();
 		rT.SetParent(prefab.transform.parent);
