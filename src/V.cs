@@ -25,9 +25,7 @@ public class V : MonoBehaviour
 		// has no T.
 		GameObject go = (GameObject) Instantiate(Resources.Load(prefab));
 
-		T component = go.GetComponent<T>();
-
-		return component;
+		return go.GetComponent<T>();
 	}
 
 	public static T Insta<T>(GameObject prefab, RectTransform parent) where T : Component
@@ -43,9 +41,7 @@ public class V : MonoBehaviour
 		// Copying the prefab name drops the "(Clone)" suffix.
 		go.name = prefab.name;
 
-		T component = go.GetComponent<T>();
-
-		return component;
+		return go.GetComponent<T>();
 	}
 
     public static Vector2 CalculateScreenSizeInWorldCoords()
@@ -60,9 +56,7 @@ public class V : MonoBehaviour
         float width = (bottomRightCorner - bottomLeftCorner).magnitude;
         float height = (topRightCorner - bottomRightCorner).magnitude;
 
-        Vector2 size = new Vector2(width, height);
-
-        return size;
+        return new Vector2(width, height);
     }
 
 

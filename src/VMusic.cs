@@ -110,11 +110,7 @@ public class VMusic : MonoBehaviour {
 
 	private static float LinearTodB(float linear)
 	{
-		float dB;
-		
-		dB = 20.0f * Mathf.Log10(linear);
-		
-		return dB;
+		return 20.0f * Mathf.Log10(linear);
 	}
 
 	// --------------------------------------------USUAL-STUFF---------------------------------------------------
